@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class decraseSize : MonoBehaviour {
+
+    public float decraseSpeed = 2f;
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if(transform.localScale.x <= 0)
+        {
+            Destroy(gameObject);
+        }
+        transform.localScale -= decraseSpeed * Time.deltaTime * new Vector3(1, 1, 1);
+        GetComponent<CircleCollider2D>().radius = transform.localScale.x;
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+ 
+public class grow : MonoBehaviour
+{
+    public float maxLength = 3f;
+    public float gowingSpeed = 2f;
+ 
+    void Start()
+    {
+    }
+ 
+    // Update is called once per frame
+    void Update()
+    {
+        if(transform.localScale.x > maxLength)
+        {
+            Destroy(gameObject);
+        }
+        transform.localScale += gowingSpeed * Time.deltaTime * new Vector3(1, 1, 1);
+        GetComponent<CircleCollider2D>().radius = transform.localScale.x / 10;
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class resetGame : MonoBehaviour {
+
+    public bool canReset = false;
+
+    // Use this for initialization
+    void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (canReset)
+        {
+            bool anyKey = Input.anyKey;
+            if (anyKey)
+            {
+                SceneManager.LoadScene(1);
+                Time.timeScale = 1;
+            }
+        }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Assets.scripts
+{
+    public enum waveTypes
+    {
+        Square,
+        X,
+        Circle,
+        Triangle
+    }
+}
