@@ -26,6 +26,14 @@ public class GameTests
     static void Hold(string axis, float value) => Input.axes[axis] = value;
     static void Wait(float seconds) => Scenes.Wait(seconds);
     static void Put(string name, float x, float y) => Find(name).transform.position = new Vector3(x, y);
+    static attractParticles Claim(GameObject particle, float x, string player)
+    {
+        particle.transform.position = new Vector3(x, 0);
+        var attract = particle.GetComponent<attractParticles>();
+        attract.addParticle(Find(player));
+        return attract;
+    }
+
     static int Sprites(string hud) => Engine.scene.Count(o => o.name == hud + "(Clone)");
 
     static void WaitInPlace(int seconds)
@@ -151,9 +159,7 @@ public class GameTests
     {
         Wait(2.1f);
         var particle = Tagged("Particle").Single();
-        var attract = particle.GetComponent<attractParticles>();
-        particle.transform.position = new Vector3(-1, 0);
-        attract.addParticle(Find("Player1"));
+        var attract = Claim(particle, -1, "Player1");
         attract.addParticle(Find("Player2"));
         Assert.Same(Find("Player1"), attract.element);
         Assert.Same(attract.player1Sprite, particle.GetComponent<SpriteRenderer>().sprite);
@@ -249,9 +255,7 @@ public class GameTests
         Assert.Equal("89.0", Label("Timer"));
         WaitInPlace(88);
         Wait(0.9f);
-        var particle = Tagged("Particle")[0];
-        particle.transform.position = new Vector3(-1, 0);
-        particle.GetComponent<attractParticles>().addParticle(Find("Player1"));
+        Claim(Tagged("Particle")[0], -1, "Player1");
         Assert.Equal("", Label("Finish"));
         Wait(0.3f);
         Assert.Equal("0", Label("Timer"));
@@ -263,11 +267,8 @@ public class GameTests
     {
         WaitInPlace(89);
         Wait(0.9f);
-        var particles = Tagged("Particle");
-        particles[0].transform.position = new Vector3(-1, 0);
-        particles[0].GetComponent<attractParticles>().addParticle(Find("Player1"));
-        particles[1].transform.position = new Vector3(1, 0);
-        particles[1].GetComponent<attractParticles>().addParticle(Find("Player2"));
+        Claim(Tagged("Particle")[0], -1, "Player1");
+        Claim(Tagged("Particle")[1], 1, "Player2");
         Wait(0.3f);
         Assert.Equal("Anyone wins!", Label("Finish"));
     }
