@@ -49,10 +49,11 @@ public static class Scenes
     {
         for (int i = 0; i < Math.Round(seconds / frame); i++)
         {
-            var finish = Label("Finish");
+            var before = Label("Finish");
             Engine.Frame(frame);
-            if (Label("Finish") != finish)
-                finishChanged?.Invoke(Label("Finish"));
+            var finish = Label("Finish");
+            if (finish != before)
+                finishChanged?.Invoke(finish);
         }
     }
 
