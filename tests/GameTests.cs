@@ -260,6 +260,10 @@ public class GameTests
         Wait(0.3f);
         Assert.Equal("0", Label("Timer"));
         AssertFinish("Player 1 wins!");
+        var end = Find("Timer").GetComponent<timer>().som;
+        end.Stop();
+        Wait(Scenes.frame);
+        Assert.False(end.isPlaying);
     }
 
     [Fact]

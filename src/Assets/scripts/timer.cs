@@ -23,6 +23,7 @@ public class timer : MonoBehaviour {
         if(initialTime <= 0)
         {
             countAndFinish();
+            this.enabled = false;
         }
         initialTime = Mathf.Max(initialTime - Time.deltaTime, 0);
         var actual = initialTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
