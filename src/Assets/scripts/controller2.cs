@@ -16,13 +16,13 @@ public class Controller2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float halfKey = Input.GetAxis("Horizontal2") * speed;
-        float rightKey = Input.GetAxis("Vertical2") * speed;
-        if(halfKey != 0 || rightKey != 0)
+        float horizontal = Input.GetAxis("Horizontal2") * speed;
+        float vertical = Input.GetAxis("Vertical2") * speed;
+        if(horizontal != 0 || vertical != 0)
         {
         }
 
-        rigidBody.velocity = new Vector2(halfKey, rightKey);
+        rigidBody.velocity = new Vector2(horizontal, vertical);
 
         var clampVelX = Mathf.Min(rigidBody.velocity.x, maxVelocity);
         var clampVelY = Mathf.Min(rigidBody.velocity.y, maxVelocity);
