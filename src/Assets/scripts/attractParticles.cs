@@ -26,7 +26,7 @@ public class attractParticles : MonoBehaviour {
         {
             float dist = Vector2.Distance(element.transform.position, transform.position);
             var direction = (Vector2)(this.element.transform.position - this.transform.position);
-            var gravityForce = (float)(maxGravity * gravityModule * -1);
+            var gravityForce = maxGravity * gravityModule * -1;
 
             GetComponent<Rigidbody2D>().AddForce(gravityForce * direction.normalized);
 

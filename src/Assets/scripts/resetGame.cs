@@ -14,8 +14,7 @@ public class resetGame : MonoBehaviour {
 	void Update () {
         if (canReset)
         {
-            bool anyKey = Input.anyKey;
-            if (anyKey)
+            if (Input.anyKey)
             {
                 SceneManager.LoadScene(1);
                 Time.timeScale = 1;
