@@ -15,7 +15,7 @@ public class decraseSize : MonoBehaviour {
         {
             Destroy(gameObject);
         }
-        transform.localScale -= decraseSpeed * Time.deltaTime * new Vector3(1, 1, 1);
+        transform.localScale -= decraseSpeed * Time.deltaTime * Vector3.one;
         GetComponent<CircleCollider2D>().radius = transform.localScale.x;
     }
 }

@@ -16,7 +16,7 @@ public class grow : MonoBehaviour
         {
             Destroy(gameObject);
         }
-        transform.localScale += gowingSpeed * Time.deltaTime * new Vector3(1, 1, 1);
+        transform.localScale += gowingSpeed * Time.deltaTime * Vector3.one;
         GetComponent<CircleCollider2D>().radius = transform.localScale.x / 10;
     }
 }
