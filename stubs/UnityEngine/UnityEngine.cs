@@ -129,7 +129,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         internal Transform p;
-        public Vector3 localPosition, localScale = new Vector3(1, 1, 1);
+        public Vector3 localPosition, localScale = Vector3.one;
 
         public Vector3 position
         {
